@@ -113,6 +113,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             var prefs = Read();
+            if (prefs.TryGetValue(key, out int old) && old == value) return;
             prefs[key] = value;
             File.WriteAllLines(path, prefs.Select(p => p.Key + "=" + p.Value));
         }
