@@ -292,7 +292,8 @@ public class MainScript : MonoBehaviour
                 SpritesPos[lvl].showSprite();
             }   
         }
-        else if((count <= nextLVL -51))
+        // No drop back once the ending has started: the drain keeps running through it.
+        else if(!hasended && (count <= nextLVL -51))
         {
             SpritesPos[lvl].hideSprite();
             SpritesNeg[lvl].hideSprite();

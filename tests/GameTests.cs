@@ -112,6 +112,8 @@ public class GameTests
         Assert.Equal(-1, Z(Main.EndSprite));
         Assert.Equal("why", Main.txt.text);
         Assert.True(Main.EndMusic.isPlaying);
+        Assert.Equal(5, Main.lvl);
+        Assert.DoesNotContain(Main.SpritesPos.Concat(Main.SpritesNeg), s => Z(s) < 0);
         Play("End", "wait 5.5");
         Assert.Equal(0, Z(Main.EndSprite1));
         Assert.False(Main.Background.isPlaying);
