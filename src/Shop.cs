@@ -63,14 +63,13 @@ public class Shop : MonoBehaviour
     /// </summary>
     public void Select(int ID)
     {
-        SKINS selected = SkinsList[ID];
-        selSkin = selected;
-        if (PlayerPrefs.GetInt("bought" + selected) == 1)
+        selSkin = SkinsList[ID];
+        if (PlayerPrefs.GetInt("bought" + selSkin) == 1)
         {
             buybtn.interactable = false;
             equipbtn.interactable = true;
         }
-        else if (PlayerPrefs.GetInt("bought" + selected) == 0)
+        else if (PlayerPrefs.GetInt("bought" + selSkin) == 0)
         {
             buybtn.interactable = true;
             equipbtn.interactable = false;
